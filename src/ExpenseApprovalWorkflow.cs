@@ -178,6 +178,7 @@ namespace ExpenseApproval
 			this.CreateExRInput.IsActivating = true;
 			this.CreateExRInput.MethodName = "CreateExpenseReportId";
 			this.CreateExRInput.Name = "CreateExRInput";
+			this.CreateExRInput.InputReceived += new System.EventHandler(this.SetId);
 			// 
 			// ExpenseApprovalWorkflow
 			// 
