@@ -79,16 +79,11 @@ namespace System.Workflow.Runtime
             {
                 Answer(null);
                 waiting = inputs;
-                while (posted == null)
-                {
-                    var left = due - DateTime.UtcNow;
-                    if (delay != null && left <= TimeSpan.Zero)
-                    {
-                        waiting = new WebServiceInputActivity[0];
-                        return delay;
-                    }
+                for (var left = due - DateTime.UtcNow; posted == null && (delay == null || left > TimeSpan.Zero); left = due - DateTime.UtcNow)
                     Monitor.Wait(this, delay == null ? Timeout.InfiniteTimeSpan : left);
-                }
+                waiting = new WebServiceInputActivity[0];
+                if (posted == null)
+                    return delay;
                 open.Add(posted);
                 var received = inputs.First(input => Accepts(input, posted));
                 Received[received.Name] = posted;
