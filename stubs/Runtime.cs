@@ -55,12 +55,11 @@ namespace System.Workflow.Runtime
                 waiting = new WebServiceInputActivity[0];
                 posted = call;
                 Monitor.PulseAll(this);
-            }
-            if (start)
-                new Thread(Run) { IsBackground = true }.Start();
-            lock (this)
+                if (start)
+                    new Thread(Run) { IsBackground = true }.Start();
                 while (!call.Answered)
                     Monitor.Wait(this);
+            }
             if (call.Fault != null)
                 throw new InvalidOperationException(methodName + ": " + call.Fault.Message, call.Fault);
             return call.Result;
